@@ -44,13 +44,20 @@ namespace StudentSerialPort.Tests
         [Theory]
         [InlineData(4, 0x00)] // wrong CRC8
         [InlineData(16, 0x00)] // wrong CRC16
-        [InlineData(1, 120)] // length over 119, with a right CRC8
+        [InlineData(1, 120)] // length over 119
         public void BadFrameGivesNoItemAndTheNextFrameComesThrough(int at, byte value)
         {
+            // Only the field under test is wrong: the other CRCs are made right again
             byte[] bad = (byte[])Frame.Clone();
             bad[at] = value;
-            if (at == 1)
+            if (at != 4)
                 bad[4] = CRCCheck.GetCRC8(bad, 4);
+            if (at != 16)
+            {
+                ushort crc16 = CRCCheck.GetCRC16(bad, 15);
+                bad[15] = (byte)crc16;
+                bad[16] = (byte)(crc16 >> 8);
+            }
             Receive(bad.Concat(Frame));
             Assert.Single(StudentSerialPort.ListDataCmdData[0]);
         }
