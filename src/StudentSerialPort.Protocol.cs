@@ -227,7 +227,8 @@ namespace StudentSerialPort
                                 Array.Copy(data_buffer_temp, 7, item.CmdData, 0, data_len);
                                 Array.Copy(data_buffer_temp, 7 + data_len, item.Crc16, 0, 2);
                                 // Timestamp is milliseconds within the current minute, 0 to 59999.
-                                item.timeOffset = DateTimeOffset.Now.Millisecond + DateTimeOffset.Now.Second * 1000;
+                                DateTimeOffset now = DateTimeOffset.Now;
+                                item.timeOffset = now.Millisecond + now.Second * 1000;
                                 item.TimeGap = item.timeOffset - LastTimeOffset[0];
                                 // A negative gap means the minute rolled over; adding 60000
                                 // corrects it only for gaps under one minute.
@@ -235,9 +236,9 @@ namespace StudentSerialPort
                                     item.TimeGap += 1000 * 60;
                                 StudentSerialPort.ListDataCmdData[0].Add(item);
                                 LastTimeOffset[0] = item.timeOffset;
-                                // Ids at or above CMD_MAX_NUM are kept only in the combined list
-                                // at index 0.
-                                if (item.cmdid < CMD_MAX_NUM)
+                                // Id 0 and ids at or above CMD_MAX_NUM are kept only in the combined
+                                // list at index 0.
+                                if (item.cmdid > 0 && item.cmdid < CMD_MAX_NUM)
                                 {
                                     item.TimeGap = item.timeOffset - LastTimeOffset[item.cmdid];
                                     if (item.TimeGap < 0)
