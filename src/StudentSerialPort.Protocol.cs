@@ -144,7 +144,7 @@ namespace StudentSerialPort
             buffer_len = StudentSerialPort.ReceiveBuf.Count;
             while (buffer_len-- > 0)
             {
-                byteBuf = Convert.ToByte(StudentSerialPort.ReceiveBuf.Dequeue());
+                byteBuf = StudentSerialPort.ReceiveBuf.Dequeue();
                 switch (unpack_step)
                 {
                     case 0:
@@ -169,7 +169,7 @@ namespace StudentSerialPort
                         break;
 
                     case 2:
-                        data_len |= ((int)byteBuf << 8);
+                        data_len |= (byteBuf << 8);
                         data_buffer_temp[index++] = byteBuf;
                         // Nine bytes of frame overhead, so payloads above 119 are rejected to keep
                         // the buffer from overflowing.
@@ -223,7 +223,7 @@ namespace StudentSerialPort
                                 Array.Copy(data_buffer_temp, item.Header, 5);
                                 item.SeqNum = data_buffer_temp[3];
                                 // Command id is little-endian at offsets 5 and 6.
-                                item.cmdid = (ushort)((ushort)data_buffer_temp[5] | (ushort)data_buffer_temp[6] << 8);
+                                item.cmdid = (ushort)(data_buffer_temp[5] | data_buffer_temp[6] << 8);
                                 Array.Copy(data_buffer_temp, 7, item.CmdData, 0, data_len);
                                 Array.Copy(data_buffer_temp, 7 + data_len, item.Crc16, 0, 2);
                                 // Timestamp is milliseconds within the current minute, 0 to 59999.
@@ -280,8 +280,8 @@ namespace StudentSerialPort
             // The header CRC8 covers the first four header bytes and is stored in the last.
             array[s - 1] = CRCCheck.GetCRC8(array, s - 1);
             Array.Copy(array, buff, s);
-            buff[s + 0] = Convert.ToByte((int)cmdid & 0xff);
-            buff[s + 1] = Convert.ToByte((int)cmdid >> 8 & 0xff);
+            buff[s + 0] = Convert.ToByte(cmdid & 0xff);
+            buff[s + 1] = Convert.ToByte(cmdid >> 8 & 0xff);
             if ((data != null) && (sendlen > 0))
             {
                 Array.Copy(data, 0, buff, (s + 2), sendlen);
